@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Single scene holder of item sprites; each Awake replaces the static instance.
+/// </summary>
+public class ItemAsset : MonoBehaviour
+{
+    public static ItemAsset instance;
+    public Sprite key;
+    public Sprite bucket;
+    public Sprite bucket_water;
+    public Sprite bucket_oil;
+    public Sprite bucket_gunpowder;
+
+    private void Awake()
+    {
+        instance = this;
+    }
+}
