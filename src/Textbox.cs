@@ -105,9 +105,9 @@ public class Textbox : MonoBehaviour
             pages++;
             // A full page is cut when the text ends within reach or the character just past the
             // page is a space; otherwise the cut goes back to the last space.
-            if (textToDisplay.Length <= (textToDisplay.Length - length) + (charactersPerPage + 1) 
-                || textToDisplay.Length > (textToDisplay.Length - length) + (charactersPerPage + 1)
-                && textToDisplay[(textToDisplay.Length - length) + (charactersPerPage + 1)] == ' ')
+            if (textToDisplay.Length <= (textToDisplay.Length - length) + charactersPerPage 
+                || textToDisplay.Length > (textToDisplay.Length - length) + charactersPerPage
+                && textToDisplay[(textToDisplay.Length - length) + charactersPerPage] == ' ')
             {
                 length -= charactersPerPage;
             }
@@ -129,9 +129,9 @@ public class Textbox : MonoBehaviour
             // missing or empty.
             if ((textToDisplay.Length - length) >= charactersPerPage)
             {
-                if (textToDisplay.Length <= (length + charactersPerPage + 1) 
-                    || textToDisplay.Length > (length + charactersPerPage + 1)
-                    && textToDisplay[length + charactersPerPage + 1] == ' ')
+                if (textToDisplay.Length <= (length + charactersPerPage) 
+                    || textToDisplay.Length > (length + charactersPerPage)
+                    && textToDisplay[length + charactersPerPage] == ' ')
                 {
                     substring = charactersPerPage;
                 }
