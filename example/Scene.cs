@@ -41,6 +41,69 @@ public static partial class Game
             ("portal", rift.gameObject), ("wasd", hints[0]), ("spaceKey", hints[1]), ("iKey", hints[2]));
         Usable<TextInteractable>("Sign", -4, 0, now, ("text", "A note on the wall: whoever wakes in this room must find the way out by going back in time."));
         Usable<Bucket>("Bucket", 4, 0, now);
+
+        Usable<WaterBarrel>("WaterBarrel", 4, 4, now);
+        Usable<OilBarrel>("OilBarrel", 8, 4, now);
+        DoorLevel1 door = Door("Door", now), doorPast = Door("DoorPast", then);
+        Add<ExitLevel1>(Trigger("ExitLevel1", 0, -10.5f, now, 4, 1));
+        Add<ExitLevel1Past>(Trigger("ExitLevel1Past", 0, -10.5f, then, 4, 1));
+        Obj("Outside", 0, 500, null, "Outside");
+        GameObject rubble = Obj("Rubble", -9.5f, -8, now, "Rubble"), hole = Obj("Hole", -9.5f, -8, now, "Hole", false);
+        GunPowderBarrel barrel = Usable<GunPowderBarrel>("GunPowderBarrel", -4, -4, then);
+        Usable<Reactor>("Reactor", 0, 4, now, ("barrel", barrel), ("door1", door), ("door2", doorPast), ("presentTime", true));
+        Reactor reactorPast = Usable<Reactor>("ReactorPast", 0, 4, then, ("barrel", barrel), ("door1", door), ("door2", doorPast),
+            ("InterfacePrefab", ReactorPanel()));
+        Set(barrel, ("animator", barrel.gameObject.AddComponent<Animator>()), ("reactor", reactorPast),
+            ("otherBarrel", Obj("GunPowderBarrelCopy", -4, -4, now, "GunPowderBarrel")), ("hole1", hole),
+            ("hole2", Obj("HolePast", -9.5f, -8, then, "Hole", false)), ("rubble", rubble));
+        // The key lies on top of the shelf, out of reach until the shelf is shaken.
+        GameObject key = Trigger("Key", -8, 4.5f, now, 2, 2);
+        key.AddComponent<SpriteRenderer>().sprite = new Sprite("Key");
+        Shelf shelf = Usable<Shelf>("Shelf", -8, 4, now, ("key", Add<Key>(key).gameObject),
+            ("InterfacePrefab", Prefab<SimpleInterface>(Obj("ShelfPanel", 0, 0, null, "ShelfPanel"))));
+        shelf.GetComponent<BoxCollider2D>().size = new Vector2(5, 5);
+        Box(shelf.gameObject, 2, 3, false);
+    }
+
+    /// <summary>
+    /// A door across the bottom of the room, its solid collider as wide as the room.
+    /// </summary>
+    private static DoorLevel1 Door(string name, Transform room)
+    {
+        DoorLevel1 door = Usable<DoorLevel1>(name, 0, -8.5f, room);
+        return Set(door, ("doorCollider", Box(door.gameObject, 20, 1, false)), ("animator", door.gameObject.AddComponent<Animator>()));
+    }
+
+    private static Reactor_panel ReactorPanel()
+    {
+        GameObject panel = Obj("Reactor_panel", 0, 0, null, "Reactor_panel");
+        GameObject gauge = Obj("FuelGauge", -3, 0, panel.transform, "FuelGauge"), lever = Obj("Lever", 3, 0, panel.transform, "Lever");
+        return Prefab(Add<Reactor_panel>(panel,
+            ("fuelgauge", Add<FuelGauge>(gauge, ("animator", gauge.AddComponent<Animator>()))),
+            ("lever", Add<LeverLevel1>(lever, ("animator", lever.AddComponent<Animator>()))),
+            ("okButton", Add<Button>(Obj("OK", 2, -3, panel.transform, "OK"))),
+            ("exitButton", Add<Button>(Obj("Exit", -2, -3, panel.transform, "Exit")))));
+    }
+
+    /// <summary>
+    /// Keeps the panel's object out of the scene, as a prefab that only Instantiate copies.
+    /// </summary>
+    private static T Prefab<T>(T panel) where T : Component
+    {
+        Host.KeepOutOfScene(panel.gameObject);
+        return panel;
+    }
+
+    private static T Prefab<T>(GameObject panel) where T : Component
+    {
+        return Prefab(panel.AddComponent<T>());
+    }
+
+    private static GameObject Trigger(string name, float x, float y, Transform parent, float width, float height)
+    {
+        GameObject trigger = Obj(name, x, y, parent, null);
+        Box(trigger, width, height, true);
+        return trigger;
     }
 
     private static PlayerController Player(string name, float x)

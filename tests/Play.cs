@@ -22,6 +22,23 @@ public static class Play
     public const string ToPast = "D x25\nSpace\nx135\nSpace\nx60\nI\nx220\nSpace\nx60\nSpace\nx10\nS x25\nA x100\nSpace\nx70\n";
 
     /// <summary>
+    /// After ToPast: closes the last text and goes back through the rift to the present player at
+    /// (-7.5, -2.5).
+    /// </summary>
+    public const string BackToPresent = "Space\nx60\nSpace\nx10\nSpace\nx5\n";
+
+    /// <summary>
+    /// After BackToPresent: fills the bucket with oil, goes into the past and opens the past
+    /// reactor's panel, which takes the oil.
+    /// </summary>
+    public const string OilToPanel = "D x100\nW x65\nD x40\nSpace\nx45\nSpace\nx10\nS x65\nA x140\nSpace\nx5\nD x75\nW x50\nSpace\nx5\n";
+
+    /// <summary>
+    /// In the reactor's panel: the gauge at 7, the lever at 2 and OK, which powers the reactor.
+    /// </summary>
+    public static readonly string Power = string.Concat(Enumerable.Repeat("click FuelGauge\n", 7)) + "click Lever\nclick Lever\nclick OK\n";
+
+    /// <summary>
     /// Loads the scene as a new play session (the game's static state starts over) and runs the input.
     /// </summary>
     public static string[] Run(string input)
@@ -56,6 +73,32 @@ public static class Play
             Console.SetOut(console);
         }
         return screen.ToString().Split("camera ");
+    }
+
+    /// <summary>
+    /// Reads the open text to its end, a key press a page, and waits until the player is free.
+    /// </summary>
+    public static string Read()
+    {
+        string text = "";
+        for (string page = Page(); page != ""; page = Page())
+        {
+            text += page;
+            Step("Space\n");
+        }
+        Step("x10\n");
+        return text;
+    }
+
+    private static string Page()
+    {
+        Step("x60\n");
+        return Game.VisibleText(GameObject.Find("Text").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    public static T Get<T>(string name)
+    {
+        return GameObject.Find(name).GetComponent<T>();
     }
 
     public static Vector3 Position(string name)
