@@ -63,6 +63,61 @@ public static partial class Game
             ("InterfacePrefab", Prefab<SimpleInterface>(Obj("ShelfPanel", 0, 0, null, "ShelfPanel"))));
         shelf.GetComponent<BoxCollider2D>().size = new Vector2(5, 5);
         Box(shelf.gameObject, 2, 3, false);
+
+        Usable<LibraryDoor>("LibraryDoor", 0, 504, null);
+        GameObject fountain = Obj("Fountain", 6, 500, null, "Fountain"), stairs = Obj("Stairs", 6, 500, null, "Stairs", false);
+        Box(stairs, 2, 2, false);
+        stairs.AddComponent<Stairs>();
+        Library(present, fountain, stairs);
+    }
+
+    /// <summary>
+    /// The library at y = 743, whose lever walls exist in both times.
+    /// </summary>
+    private static void Library(PlayerController present, GameObject fountain, GameObject stairs)
+    {
+        Transform library = Obj("Library", 0, 743, null, null).transform, libraryPast = Obj("LibraryPast", 100, 743, null, null).transform;
+        Add<ExitLevel1>(Trigger("LibraryExit", 0, -4, library, 4, 1));
+        GameObject secretWall = Obj("SecretWall1", -8, 7, library, "Wall");
+        for (int book = 1; book <= 3; book++)
+        {
+            Usable<FirstLibraryPuzzle>("Book" + book, 4 * book - 16, 4, library, ("secretWall", secretWall), ("sequencePosition", book));
+        }
+        GameObject bookPanel = Obj("BookPanel", 0, 0, null, "BookPanel");
+        GameObject[] pages = Enumerable.Range(1, 3).Select(p => Obj("Page" + p, 0, 0, bookPanel.transform, "Page" + p, p == 1)).ToArray();
+        Usable<InterfaceInteractable>("Diary", 4, 4, library, ("InterfacePrefab", Prefab(Add<BookInterface>(bookPanel, ("pages", pages),
+            ("nextPage", Add<Button>(Obj("NextPage", 4, -3, bookPanel.transform, "NextPage"))),
+            ("previousPage", Add<Button>(Obj("PreviousPage", -4, -3, bookPanel.transform, "PreviousPage", false))),
+            ("exitButton", Add<Button>(Obj("ExitBook", 4, -3, bookPanel.transform, "ExitBook", false)))))));
+
+        GameObject numlock = Obj("NumlockPanel", 0, 0, null, "NumlockPanel");
+        GameObject[][] digits = new[] { -2.8f, -1.05f, 1.05f, 2.8f }.Select((x, wheel) => Enumerable.Range(0, 10)
+            .Select(d => Obj("Wheel" + (wheel + 1) + "Digit" + d, x, 0, numlock.transform, "Digit" + d, d == 0)).ToArray()).ToArray();
+        Usable<NumlockObject>("Numlock", 8, 4, library, ("secretWall", Obj("SecretWall2", 8, 7, library, "Wall")),
+            ("InterfacePrefab", Prefab(Add<Numlock>(numlock, ("selector", Obj("Selector", -2.8f, -1.5f, numlock.transform, "Selector")),
+                ("firstNumber", digits[0]), ("secondNumber", digits[1]), ("thirdNumber", digits[2]), ("fourthNumber", digits[3]),
+                ("wrongPassword", Obj("WrongPassword", 0, 2, numlock.transform, "WrongPassword", false))))));
+
+        // The walls that ThirdLibraryPuzzle starts with.
+        bool[] standing = { true, true, true, true, false, false, false, false, true, false, true };
+        GameObject leverPanel = Obj("LeverPanel", 0, 0, null, "LeverPanel");
+        Usable<ThirdLibraryPuzzle>("LeverPuzzle", 12, 4, library,
+            ("physicalWalls", Enumerable.Range(0, 11).Select(i => Obj("Wall" + i, i - 5, 9, library, "Wall", standing[i])).ToArray()),
+            ("otherPhysicalWalls", Enumerable.Range(0, 11).Select(i => Obj("WallPast" + i, i - 5, 9, libraryPast, "Wall", standing[i])).ToArray()),
+            ("InterfacePrefab", Prefab(Add<Puzzle3Interface>(leverPanel,
+                ("selector", Obj("Selector", -2.5f, -2, leverPanel.transform, "Selector")),
+                ("leverUp", Enumerable.Range(0, 5).Select(i => Obj("LeverUp" + i, 1.25f * i - 2.5f, 0, leverPanel.transform, "LeverUp", false)).ToArray()),
+                ("leverDown", Enumerable.Range(0, 5).Select(i => Obj("LeverDown" + i, 1.25f * i - 2.5f, 0, leverPanel.transform, "LeverDown", false)).ToArray()),
+                // The markings of the first lever, where the selector starts, show at first.
+                ("markings", Enumerable.Range(0, 11).Select(i => Obj("Marking" + i, i - 5, 3, leverPanel.transform, "Marking", i == 1 || i == 6 || i == 8)).ToArray())))));
+
+        Add<ActivateStairs>(Trigger("ActivateStairs", 12, 0, library, 2, 2), ("stairs", stairs), ("fountain", fountain));
+        GameObject darkness = Obj("Darkness", -10, -3, library, "Darkness");
+        Add<Darkness>(Trigger("DarkArea", -6, -3, library, 4, 2), ("darkness", darkness));
+        Add<DestroyLastDoor>(Trigger("LastDoor", -12, -3, library, 2, 2), ("darkness", darkness));
+        GameObject pillar = Obj("Pillar", 4, -2, library, "Pillar");
+        pillar.GetComponent<SpriteRenderer>().sortingOrder = 5;
+        Add<SpriteLayerManager>(pillar, ("positionReference", present));
     }
 
     /// <summary>
