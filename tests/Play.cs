@@ -39,11 +39,16 @@ public static class Play
     public static readonly string Power = string.Concat(Enumerable.Repeat("click FuelGauge\n", 7)) + "click Lever\nclick Lever\nclick OK\n";
 
     /// <summary>
-    /// After BackToPresent: powers the reactor with oil, opens the doors, walks out of the present
-    /// door and through the library door, to (0, 743).
+    /// After OilToPanel: powers the reactor, reads its message and uses it again, which opens both
+    /// doors, and reads that message too.
     /// </summary>
-    public static readonly string ToLibrary = OilToPanel + Power + "x60\nSpace\nx60\nSpace\nx10\nSpace\nx60\nSpace\nx10\n"
-        + "S x50\nA x75\nSpace\nx5\nD x75\nS x80\nW x30\nSpace\nx5\n";
+    public static readonly string OpenDoors = Power + "x60\nSpace\nx60\nSpace\nx10\nSpace\nx60\nSpace\nx10\n";
+
+    /// <summary>
+    /// After BackToPresent: opens the doors, walks out of the present door and through the library
+    /// door, to (0, 743).
+    /// </summary>
+    public static readonly string ToLibrary = OilToPanel + OpenDoors + "S x50\nA x75\nSpace\nx5\nD x75\nS x80\nW x30\nSpace\nx5\n";
 
     /// <summary>
     /// Loads the scene as a new play session (the game's static state starts over) and runs the input.

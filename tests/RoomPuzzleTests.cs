@@ -97,10 +97,7 @@ public class RoomPuzzleTests
         Assert.Equal("This Barrel is full of Gunpowder. I took some.", Play.Read());
         Assert.True(Play.Get<PlayerController>("PlayerPast").HasItem(Item.ItemType.bucket_gunpowder));
 
-        Play.Run(InPresent + Play.OilToPanel + Play.Power);
-        Play.Read();
-        Play.Step("Space\n");
-        Play.Read();
+        Play.Run(InPresent + Play.OilToPanel + Play.OpenDoors);
         Play.Step("S x50\nA x40\nSpace\n");
         Assert.Equal("I shouldn't move the barrel now. With the Electricity running, it would blow me up as well.", Play.Read());
         Assert.Equal(96, Play.Position("GunPowderBarrel").x);
@@ -147,10 +144,7 @@ public class RoomPuzzleTests
     [Fact]
     public void ThePresentExitLeadsOutsideAndThePastOnePushesBack()
     {
-        Play.Run(InPresent + Play.OilToPanel + Play.Power);
-        Play.Read();
-        Play.Step("Space\n");
-        Play.Read();
+        Play.Run(InPresent + Play.OilToPanel + Play.OpenDoors);
         Play.Step("S x125\n");
         Assert.Equal("I can't leave. Something is pulling me back. The harder I try to move, the harder it pulls me back.", Play.Read());
         Assert.Equal(new Vector3(100, -8.5f, 0), Play.Position("PlayerPast"));
