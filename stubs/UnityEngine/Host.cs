@@ -73,7 +73,7 @@ namespace UnityEngine
         public static void Frame(IEnumerable<KeyCode> held, bool pressed, string click)
         {
             Input.Set(held, pressed, click != null);
-            List<MonoBehaviour> scripts = Scripts(objects).ToList();
+            List<MonoBehaviour> scripts = Scripts(objects);
             Awake(scripts);
             foreach (MonoBehaviour script in scripts.Where(s => !s.started && Runs(s)))
             {
@@ -81,14 +81,14 @@ namespace UnityEngine
                 Send(script, "Start");
             }
             scripts.RemoveAll(s => !s.started);
-            Send(scripts.Where(Runs), "FixedUpdate");
+            Send(scripts, "FixedUpdate");
             Physics2D.Step();
             GameObject clicked = click == null ? null : GameObject.Find(click);
             if (clicked != null)
             {
                 Send(clicked, "OnMouseDown");
             }
-            Send(scripts.Where(Runs), "Update");
+            Send(scripts, "Update");
             foreach (GameObject obj in doomed.SelectMany(Hierarchy).ToList())
             {
                 obj.destroyed = true;
@@ -109,7 +109,7 @@ namespace UnityEngine
             return new[] { root }.Concat(root.transform.children.SelectMany(c => Hierarchy(c.gameObject)));
         }
 
-        private static IEnumerable<MonoBehaviour> Scripts(IEnumerable<GameObject> objs)
+        private static List<MonoBehaviour> Scripts(IEnumerable<GameObject> objs)
         {
             return objs.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         }
@@ -128,9 +128,12 @@ namespace UnityEngine
             return script.enabled && !script.destroyed && script.gameObject.inScene && script.gameObject.activeInHierarchy;
         }
 
-        private static void Send(IEnumerable<MonoBehaviour> scripts, string message)
+        /// <summary>
+        /// Sends the message to each script that still runs when its turn comes.
+        /// </summary>
+        private static void Send(List<MonoBehaviour> scripts, string message)
         {
-            foreach (MonoBehaviour script in scripts.ToList())
+            foreach (MonoBehaviour script in scripts)
             {
                 if (Runs(script))
                 {
