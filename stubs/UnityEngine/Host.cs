@@ -184,7 +184,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, Escape, A, D, I, S, W
+        Space, Escape, A, D, I, S, W
     }
 
     public static class Input
