@@ -85,7 +85,8 @@ public static partial class Game
             {
                 parts.Add(string.Join(" ", animator.Parameters.Select(p => p.Key + "=" + Format(p.Value))));
             }
-            string text = obj.GetComponent<Text>() == null ? "" : VisibleText(obj.GetComponent<Text>().text);
+            Text label = obj.GetComponent<Text>();
+            string text = label == null ? "" : VisibleText(label.text);
             if (text != "")
             {
                 parts.Add("text \"" + text.Replace("\n", " ") + "\"");

@@ -213,12 +213,12 @@ public static partial class Game
     {
         foreach (var (name, value) in fields)
         {
-            Type type = component.GetType();
-            while (type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+            FieldInfo field = null;
+            for (Type type = component.GetType(); field == null; type = type.BaseType)
             {
-                type = type.BaseType;
+                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             }
-            type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+            field.SetValue(component, value);
         }
         return component;
     }
