@@ -47,7 +47,8 @@ public class Inventorybox : MonoBehaviour
     public void RemoveItem(Item.ItemType name)
     {
         bool foundItem = false;
-        for (int i = 0; i < countitems; i++)
+        // The last item has nothing after it to shift; the count drop below takes it off.
+        for (int i = 0; i < countitems - 1; i++)
         {
             if (!foundItem)
             {

@@ -58,6 +58,11 @@ public class Reactor : InterfaceInteractable
                         {
                             player.RemoveItem(Item.ItemType.bucket);
                         }
+                        else
+                        {
+                            // No bucket at all, so there is none to give back.
+                            break;
+                        }
                     }
                     // The filled bucket is always given back empty; with no fuel the empty bucket
                     // is removed first, so there is never a duplicate.

@@ -93,6 +93,11 @@ public class Textbox : MonoBehaviour
     /// </summary>
     public void OpenText(string textToDisplay)
     {
+        // An empty text has no page to show.
+        if (textToDisplay.Length == 0)
+        {
+            return;
+        }
         ShowText();
         playerCanMoveAgain = false;
         int pages = 0;

@@ -139,6 +139,13 @@ public class RoomPuzzleTests
         Assert.Contains("Slot1 (-5.3, -1.68): sprite bucket_water", screens[1]);
         Assert.Contains("Slot2 (-5.3, -3.17): sprite key", screens[1]);
         Assert.DoesNotContain("Slot3", screens[1]);
+        // With all four slots full, the oldest item leaves too.
+        PlayerController player = Play.Get<PlayerController>("PlayerPresent");
+        player.AddItem(Item.ItemType.bucket_oil);
+        player.AddItem(Item.ItemType.bucket);
+        player.RemoveItem(Item.ItemType.key);
+        Assert.False(player.HasItem(Item.ItemType.key));
+        Assert.Equal("bucket_water", Play.Get<SpriteRenderer>("Slot3").sprite.name);
     }
 
     [Fact]

@@ -69,9 +69,10 @@ public class RoomStartTests
 
     /// <summary>
     /// A page is cut at 55 characters when the text ends there or a space follows, else at its last
-    /// space, and a word longer than a page is cut at 55.
+    /// space, and a word longer than a page is cut at 55. An empty text shows nothing.
     /// </summary>
     [Theory]
+    [InlineData("", "")]
     [InlineData("The reactor hums quietly in the corner of the dark room", "The reactor hums quietly in the corner of the dark room")]
     [InlineData("The reactor hums quietly in the corner of the dark room and waits.", "The reactor hums quietly in the corner of the dark room| and waits.")]
     [InlineData("The reactor hums quietly in the corner of the dark rooms here.", "The reactor hums quietly in the corner of the dark| rooms here.")]
@@ -83,7 +84,7 @@ public class RoomStartTests
         GameObject.Find("Textbox").GetComponent<Textbox>().OpenText(text);
         var shown = Enumerable.Range(0, 3).Select(_ =>
         {
-            Play.Step("x60\n");
+            Assert.DoesNotContain("Exception", string.Concat(Play.Step("x60\n")));
             string page = Game.VisibleText(GameObject.Find("Text").GetComponent<Text>().text);
             Play.Step("Space\n");
             return page;
