@@ -40,7 +40,7 @@ public class GunPowderBarrel : TextInteractable
         if (!hasBeenMoved)
         {
             // While the power is on, moving is refused, so the barrel can only explode through
-            // ActivateCabel after it has been moved.
+            // ActivateCable after it has been moved.
             if (!shouldExplode)
             {
                 transform.localPosition = new Vector3(-8.75f, -7.5f, 0);
@@ -82,7 +82,7 @@ public class GunPowderBarrel : TextInteractable
     /// <summary>
     /// Called on every power toggle; shouldExplode follows whether the power is on.
     /// </summary>
-    public void ActivateCabel()
+    public void ActivateCable()
     {
         shouldExplode = !shouldExplode;
         if (hasBeenMoved && shouldExplode)

@@ -86,11 +86,11 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Keeps only the nearest interactable; a farther one is ignored.
     /// </summary>
-    public void AddInteractable(InteractableObject newInteractble, float distance)
+    public void AddInteractable(InteractableObject newInteractable, float distance)
     {
         if (distance < interactableDistance)
         {
-            interactable = newInteractble;
+            interactable = newInteractable;
             interactableDistance = distance;
         }
     }

@@ -75,7 +75,7 @@ public class Reactor : InterfaceInteractable
                     text = "I think I can see Fuel in the Tank, but it's still not working. I think the Machine is broken.";
                 } else
                 {
-                    barrel.ActivateCabel();
+                    barrel.ActivateCable();
                     state++;
                     door1.OpenDoor();
                     door2.OpenDoor();
@@ -85,7 +85,7 @@ public class Reactor : InterfaceInteractable
             case 2:
                 if (!exploded)
                 {
-                    barrel.ActivateCabel();
+                    barrel.ActivateCable();
                     state--;
                     door1.CloseDoor();
                     door2.CloseDoor();

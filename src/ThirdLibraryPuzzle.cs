@@ -17,13 +17,13 @@ public class ThirdLibraryPuzzle : InterfaceInteractable
                             false,false,false,false,
                             true,false,true};
 
-    public void PullLever(int posititon)
+    public void PullLever(int position)
     {
-        levers[posititon] = !levers[posititon];
+        levers[position] = !levers[position];
 
         // Each lever flips a fixed set of walls; pulling the same lever twice restores the layout,
         // for example lever 0 toggles walls 1, 6 and 8.
-        switch (posititon)
+        switch (position)
         {
             case 0:
                 walls[1] = !walls[1];
