@@ -83,7 +83,7 @@ public class Tutorial : TextInteractable
                 if (!sendText)
                 {
                     sendText = true;
-                    textField.OpenText("Ok, I'm in some kind of Room. Maybe I get some better Information if I inspect some Objects with:"); ;
+                    textField.OpenText("Ok, I'm in some kind of Room. Maybe I get some better Information if I inspect some Objects with:");
                 }
                 if (textField.TextFinished())
                 {
@@ -113,7 +113,7 @@ public class Tutorial : TextInteractable
                 if (!sendText)
                 {
                     sendText = true;
-                    textField.OpenText("I put the Bucket into my Jacket. If I wanna have a look at it later, I can look into my Pocket with:"); ;
+                    textField.OpenText("I put the Bucket into my Jacket. If I wanna have a look at it later, I can look into my Pocket with:");
                 }
                 if (textField.TextFinished())
                 {
